@@ -1,5 +1,4 @@
-// Stand-in for the host game (RimWorld, Verse) and its engine (UnityEngine): not the real game, only
-// the members the mod calls, a renderer that prints each texture drawn, and the host's start.
+// Stand-in for the host game (RimWorld, Verse) and its engine (UnityEngine), with the host's start.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,26 +69,20 @@ namespace Verse
 
     public static class Host
     {
-        static readonly MainButtonWorker[] MainButtons =
+        // Arguments: on|off, then projects as Category:progress/cost.
+        public static void Main(params string[] args)
         {
-            new MainButtonWorker { def = MainButtonDefOf.Research, rect = new UnityEngine.Rect(0f, 0f, 100f, 40f) },
-            new MainButtonWorker { def = new MainButtonDef { defName = "Work" }, rect = new UnityEngine.Rect(100f, 0f, 100f, 40f) },
-        };
-
-        // Arguments: on|off, then each current anomaly project as Category:progress/cost.
-        public static void Main(string[] args)
-        {
-            var mod = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "AnomalyResearchBar.dll"));
+            var mod = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AnomalyResearchBar.dll"));
             foreach (var type in mod.GetTypes())
             {
                 if (type.IsDefined(typeof(StaticConstructorOnStartup), false)) RuntimeHelpers.RunClassConstructor(type.TypeHandle);
             }
             ModsConfig.AnomalyActive = args.Length > 0 && args[0] == "on";
-            Find.ResearchManager.CurrentAnomalyKnowledgeProjects = new List<AnomalyKnowledgeProject>();
+            var projects = Find.ResearchManager.CurrentAnomalyKnowledgeProjects = new List<AnomalyKnowledgeProject>();
             for (int i = 1; i < args.Length; i++)
             {
                 string[] parts = args[i].Split(':', '/');
-                Find.ResearchManager.CurrentAnomalyKnowledgeProjects.Add(new AnomalyKnowledgeProject
+                projects.Add(new AnomalyKnowledgeProject
                 {
                     category = parts[0] == "Advanced" ? KnowledgeCategoryDefOf.Advanced : KnowledgeCategoryDefOf.Basic,
                     project = new ResearchProjectDef { progress = float.Parse(parts[1]), cost = float.Parse(parts[2]) },
@@ -100,7 +93,8 @@ namespace Verse
 
         public static void DrawMainButtons()
         {
-            foreach (var button in MainButtons) button.DoButton(button.rect);
+            new MainButtonWorker { def = MainButtonDefOf.Research }.DoButton(new UnityEngine.Rect(0f, 0f, 100f, 40f));
+            new MainButtonWorker { def = new MainButtonDef() }.DoButton(new UnityEngine.Rect(100f, 0f, 100f, 40f));
         }
     }
 }
@@ -109,19 +103,17 @@ namespace RimWorld
 {
     public class MainButtonDef
     {
-        public string defName;
     }
 
     public static class MainButtonDefOf
     {
-        public static MainButtonDef Research = new MainButtonDef { defName = "Research" };
+        public static MainButtonDef Research = new MainButtonDef();
     }
 
     public class MainButtonWorker
     {
         public MainButtonDef def;
-        public UnityEngine.Rect rect;
-        public virtual void DoButton(UnityEngine.Rect rect) => Console.WriteLine($"Button {def.defName} {rect}");
+        public virtual void DoButton(UnityEngine.Rect rect) => Console.WriteLine($"Button {rect}");
     }
 
     public class KnowledgeCategoryDef
